@@ -724,6 +724,7 @@ public class GameManager : MonoBehaviour
                         hitShield.Play();
                     }
                 }
+                UpdateHpBar();
             }
             else if (EnemyCommand == CommandList.fireball)
             {
