@@ -96,9 +96,10 @@ public static class Play
                 screen += o.name + "\n";
             }
         }
-        if (Cards().Any())
+        GameObject[] cards = Cards();
+        if (cards.Length > 0)
         {
-            screen += "Cards: " + string.Join(" ", Cards().Select(o => o.GetComponent<Card>().state == 0 ? "?" : o.GetComponent<Card>().cardName)) + "\n";
+            screen += "Cards: " + string.Join(" ", cards.Select(o => o.GetComponent<Card>().state == 0 ? "?" : o.GetComponent<Card>().cardName)) + "\n";
         }
         return screen;
     }

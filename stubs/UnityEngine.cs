@@ -62,7 +62,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour script in components.OfType<MonoBehaviour>())
             {
-                script.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, null);
+                Call(script, methodName);
             }
         }
 
@@ -72,8 +72,13 @@ namespace UnityEngine
             foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().Where(script => !script.started))
             {
                 script.started = true;
-                script.GetType().GetMethod("Start", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, null);
+                Call(script, "Start");
             }
+        }
+
+        static void Call(MonoBehaviour script, string methodName)
+        {
+            script.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, null);
         }
     }
 
@@ -127,7 +132,7 @@ namespace UnityEngine
 
         public static bool anyKeyDown => key != KeyCode.None;
 
-        public static bool GetKeyDown(KeyCode keyCode) => key != KeyCode.None && key == keyCode;
+        public static bool GetKeyDown(KeyCode keyCode) => key == keyCode;
 
         public static bool GetMouseButtonUp(int button) => mouseUp && button == 0;
     }
