@@ -24,6 +24,7 @@ public static class Play
     //Open the scene with that build index and return its screen.
     public static string Open(int buildIndex)
     {
+        //Each battle: enemyNum, the enemy's HP, MP, armor, defend value, and its ATK and ACC ranges.
         SceneManager.buildList = new (string, Action)[]
         {
             ("Title", TitleScene),
