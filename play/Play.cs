@@ -109,7 +109,7 @@ public static class Play
 
     static GameObject[] Cards() => Active().Where(o => o.GetComponent<Card>() != null).OrderBy(o => o.transform.position.x).ToArray();
 
-    static T Find<T>() => Active().Select(o => o.GetComponent<T>()).FirstOrDefault(component => component != null);
+    public static T Find<T>() => Active().Select(o => o.GetComponent<T>()).FirstOrDefault(component => component != null);
 
     //Title, Instruction and EndScreen: an object with the Title script.
     static void TitleScene()

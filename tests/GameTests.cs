@@ -6,8 +6,6 @@ using Xunit;
 //Each test opens a scene of the start's build list and plays it through the start's typed commands.
 public class GameTests
 {
-    static T Get<T>() => SceneManager.GetActiveScene().GetRootGameObjects().Select(o => o.GetComponent<T>()).First(c => c != null);
-
     //Names every card of the deck, so that the six flipped give that action six times.
     static void Deal(string cardName)
     {
@@ -84,7 +82,7 @@ public class GameTests
     {
         Play.Open(3);
         Deal("Attack");
-        Player player = Get<Player>();
+        Player player = Play.Find<Player>();
         player.minAcc = player.maxAcc = 9;
         player.minAtk = player.maxAtk = 2;
         string screen = Turn("1");
@@ -105,7 +103,7 @@ public class GameTests
     {
         Play.Open(buildIndex);
         Deal("Defense");
-        Enemy enemy = Get<Enemy>();
+        Enemy enemy = Play.Find<Enemy>();
         enemy.minAcc = enemy.maxAcc = 26;
         foreach (string icon in icons.Split(','))
         {
@@ -123,7 +121,7 @@ public class GameTests
     {
         Play.Open(buildIndex);
         Deal("Attack");
-        Player player = Get<Player>();
+        Player player = Play.Find<Player>();
         player.minAcc = player.maxAcc = 40;
         player.minAtk = player.maxAtk = 40;
         FlipSixCards();
@@ -137,7 +135,7 @@ public class GameTests
     {
         Play.Open(3);
         Deal("Defense");
-        Enemy enemy = Get<Enemy>();
+        Enemy enemy = Play.Find<Enemy>();
         enemy.minAcc = enemy.maxAcc = 40;
         enemy.minAtk = enemy.maxAtk = 40;
         Assert.Contains("Press any key to restart", Turn("2"));
@@ -149,7 +147,7 @@ public class GameTests
     {
         Play.Open(3);
         Deal("Fireball");
-        Player player = Get<Player>();
+        Player player = Play.Find<Player>();
         player.maxMp = 2;
         FlipSixCards();
         Play.Run("3");
@@ -158,7 +156,7 @@ public class GameTests
 
         Play.Open(3);
         Deal("Fireball");
-        Get<Enemy>().armorClass = 40;
+        Play.Find<Enemy>().armorClass = 40;
         Assert.Contains("Player MP: 6\n", Turn("3"));
         Assert.DoesNotContain("Enemy HP: 20\n", Play.Screen());
     }
@@ -168,7 +166,7 @@ public class GameTests
     {
         Play.Open(3);
         Deal("HPPotion");
-        Enemy enemy = Get<Enemy>();
+        Enemy enemy = Play.Find<Enemy>();
         enemy.minAcc = enemy.maxAcc = 40;
         enemy.minAtk = enemy.maxAtk = 5;
         Assert.Contains("Player HP: 25\n", Turn("5"));
@@ -181,10 +179,10 @@ public class GameTests
     public void VampireLordDrainsNoFurtherThanItsMaximumAndBatsHitThroughDefense()
     {
         Play.Open(4);
-        Player player = Get<Player>();
+        Player player = Play.Find<Player>();
         player.minAcc = player.maxAcc = 20;
         player.minAtk = player.maxAtk = 2;
-        Enemy enemy = Get<Enemy>();
+        Enemy enemy = Play.Find<Enemy>();
         enemy.minAcc = enemy.maxAcc = 30;
         enemy.minAtk = enemy.maxAtk = 4;
         Deal("Defense");
@@ -204,7 +202,7 @@ public class GameTests
     {
         Play.Open(4);
         Deal("Defense");
-        Enemy enemy = Get<Enemy>();
+        Enemy enemy = Play.Find<Enemy>();
         enemy.Cast(enemy.GetMp() - 2);
         Turn("2");
         Turn("2");
@@ -216,10 +214,10 @@ public class GameTests
     public void OmegaDeflectsAHitAfterDefendingAndStrikesOnceAtLowHp()
     {
         Play.Open(5);
-        Player player = Get<Player>();
+        Player player = Play.Find<Player>();
         player.minAcc = player.maxAcc = 40;
         player.minAtk = player.maxAtk = 4;
-        Enemy enemy = Get<Enemy>();
+        Enemy enemy = Play.Find<Enemy>();
         enemy.minAcc = enemy.maxAcc = 1;
         Deal("Attack");
         Assert.Contains("Enemy HP: 6\n", Turn("1"));
