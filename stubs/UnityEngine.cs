@@ -114,11 +114,19 @@ namespace UnityEngine
         public float speed = 1;
     }
 
-    //The audio device is not rebuilt: it plays nothing.
+    //The audio device is not rebuilt: it plays nothing, and each sound lasts a second.
     public class AudioSource : Component
     {
+        float started = float.NegativeInfinity;
+
+        //The seconds since the sound last started.
+        public float time => Time.time - started;
+
+        public bool isPlaying => time < 1;
+
         public void Play()
         {
+            started = Time.time;
         }
     }
 
@@ -149,6 +157,9 @@ namespace UnityEngine
     {
         //The length of each frame, in seconds.
         public static float deltaTime => 0.1f;
+
+        //The game time at the start of this frame, in seconds.
+        public static float time { get; internal set; }
     }
 
     //The engine's frame, which the start runs.
@@ -158,6 +169,7 @@ namespace UnityEngine
         //in the order they were made; then a scene that was loaded replaces the current one.
         public static void Frame(KeyCode key = KeyCode.None, bool mouseUp = false)
         {
+            Time.time += Time.deltaTime;
             Input.key = key;
             Input.mouseUp = mouseUp;
             GameObject[] objects = SceneManager.objects.ToArray();

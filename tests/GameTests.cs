@@ -93,6 +93,14 @@ public class GameTests
         screen = Turn("1");
         Assert.Contains("You missed the attack", screen);
         Assert.Contains("Enemy HP: 8\n", screen);
+
+        //On the confirm screen the dice roll sound plays through, not started again each frame.
+        AudioSource diceRoll = SceneManager.GetActiveScene().GetRootGameObjects().First(o => o.name == "diceRollSFX").GetComponent<AudioSource>();
+        FlipSixCards();
+        Engine.Frame(KeyCode.Alpha1);
+        Engine.Frame();
+        Assert.True(diceRoll.isPlaying);
+        Assert.NotEqual(0, diceRoll.time);
     }
 
     [Theory]

@@ -1332,7 +1332,8 @@ public class GameManager : MonoBehaviour
             playerDices[index].SetActive(true);
             playerDicesText[index].text = diceNumber.ToString();
 
-            diceRollSFX.Play();
+            //on the confirm screen this runs each frame: let the roll play through
+            if (fighting || !diceRollSFX.isPlaying) diceRollSFX.Play();
             DiceAnimatorControl(playerDices[index]);
         }
         else
