@@ -1232,9 +1232,7 @@ public class GameManager : MonoBehaviour
                 if (deck[i].GetComponent<Card>().state == 1)
                 {
 
-                    string cardValue;
-                    cardValue = deck[i].GetComponent<Card>().cardName;
-                    checkCard.Add(cardValue);
+                    checkCard.Add(deck[i].GetComponent<Card>().cardName);
                     deck[i].GetComponent<Card>().state = 2;
                 }
             }
