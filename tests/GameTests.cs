@@ -34,7 +34,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job1_TitleScreensLeadToTheFirstBattleAndBack()
+    public void TitleScreensLeadToTheFirstBattleAndBack()
     {
         Assert.StartsWith("== Title ==", Play.Open(0));
         Assert.StartsWith("== Instruction ==", Play.Run("start"));
@@ -44,7 +44,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job2_SixClickedCardsMakeTheMenuAndTheOthersLeave()
+    public void SixClickedCardsMakeTheMenuAndTheOthersLeave()
     {
         Play.Open(3);
         Assert.NotEqual(Enumerable.Range(0, 12).Select(x => (float)x), SceneManager.GetActiveScene().GetRootGameObjects()
@@ -65,7 +65,7 @@ public class GameTests
     [Theory]
     [InlineData("2", "1", "n", "y")]
     [InlineData("button 2", "button 1", "no", "yes")]
-    public void Job3And4_KeysAndButtonsPickAGivenActionAndConfirmOrGoBack(string notGiven, string attack, string back, string confirm)
+    public void KeysAndButtonsPickAGivenActionAndConfirmOrGoBack(string notGiven, string attack, string back, string confirm)
     {
         Play.Open(3);
         Deal("Attack");
@@ -78,7 +78,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job5_AttackDieBeatsTheArmourButNotTheDefendingArmour()
+    public void AttackDieBeatsTheArmourButNotTheDefendingArmour()
     {
         Play.Open(3);
         Deal("Attack");
@@ -107,7 +107,7 @@ public class GameTests
     [InlineData(3, "attack,defend,attack,defend")]
     [InlineData(4, "attack,attack,special,defend")]
     [InlineData(5, "defend,heavy attack,attack,heavy attack")]
-    public void Job6_EachEnemyActsByItsPatternAndMissesADefendingPlayer(int buildIndex, string icons)
+    public void EachEnemyActsByItsPatternAndMissesADefendingPlayer(int buildIndex, string icons)
     {
         Play.Open(buildIndex);
         Deal("Defense");
@@ -125,7 +125,7 @@ public class GameTests
     [InlineData(3, "== VampireLord ==")]
     [InlineData(4, "== Omega ==")]
     [InlineData(5, "== EndScreen ==")]
-    public void Job7_AKilledEnemyLeadsOn(int buildIndex, string next)
+    public void AKilledEnemyLeadsOn(int buildIndex, string next)
     {
         Play.Open(buildIndex);
         Deal("Attack");
@@ -139,7 +139,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job7_AKilledPlayerRestartsAtTheTitle()
+    public void AKilledPlayerRestartsAtTheTitle()
     {
         Play.Open(3);
         Deal("Defense");
